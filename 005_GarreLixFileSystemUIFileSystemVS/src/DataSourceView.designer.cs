@@ -260,6 +260,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		FilterCriterion createTimeField=null;
 		FilterCriterion lastWriteField=null;
 		FilterCriterion[] allFieldsCache=null;
+		// BuildTree makes the six nodes of the link record's columns (FileID, AddDate, BaseUrl, ContentUrl,
+		// IconUrl, LinkTitle), so the name, size, extension and date fields have no node of their own.
 		
 		public FilterCriterion AddDateField {
 			get {
@@ -297,7 +299,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public FilterCriterion NameOfFileField {
 			get {
 			if (this.nameOfFileField == null) {
-				this.nameOfFileField = new FilterCriterion(this, "NameOfFile", QueryParser.GetResourceString("__1325259344", "NameOfFile"), allNodes[6]);
+				this.nameOfFileField = new FilterCriterion(this, "NameOfFile", QueryParser.GetResourceString("__1325259344", "NameOfFile"), null);
 				this.nameOfFileField.DataType="String";
 				this.nameOfFileField.ValueChanged=ValidateField;
 				this.nameOfFileField.Rules=QueryParser.textOperators;
@@ -308,7 +310,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public FilterCriterion FileSizeField {
 			get {
 			if (this.fileSizeField == null) {
-				this.fileSizeField = new FilterCriterion(this, "FileSize", QueryParser.GetResourceString("__446967716", "FileSize"), allNodes[7]);
+				this.fileSizeField = new FilterCriterion(this, "FileSize", QueryParser.GetResourceString("__446967716", "FileSize"), null);
 				this.fileSizeField.DataType="Numeric";
 				this.fileSizeField.ValueChanged=ValidateField;
 				this.fileSizeField.Rules=QueryParser.rangeOperators;
@@ -319,7 +321,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public FilterCriterion FileExtField {
 			get {
 			if (this.fileExtField == null) {
-				this.fileExtField = new FilterCriterion(this, "FileExt", QueryParser.GetResourceString("__1301504490", "FileExt"), allNodes[8]);
+				this.fileExtField = new FilterCriterion(this, "FileExt", QueryParser.GetResourceString("__1301504490", "FileExt"), null);
 				this.fileExtField.DataType="String";
 				this.fileExtField.ValueChanged=ValidateField;
 				this.fileExtField.Rules=QueryParser.textOperators;
@@ -330,7 +332,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public FilterCriterion CreateTimeField {
 			get {
 			if (this.createTimeField == null) {
-				this.createTimeField = new FilterCriterion(this, "CreateTime", QueryParser.GetResourceString("__1124629653", "CreateTime"), allNodes[11]);
+				this.createTimeField = new FilterCriterion(this, "CreateTime", QueryParser.GetResourceString("__1124629653", "CreateTime"), null);
 				this.createTimeField.DataType="DateTime";
 				this.createTimeField.ValueChanged=ValidateField;
 				this.createTimeField.Rules=QueryParser.rangeOperators;
@@ -341,7 +343,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB {
 		public FilterCriterion LastWriteField {
 			get {
 			if (this.lastWriteField == null) {
-				this.lastWriteField = new FilterCriterion(this, "LastWrite", QueryParser.GetResourceString("_1879829469", "LastWrite"), allNodes[20]);
+				this.lastWriteField = new FilterCriterion(this, "LastWrite", QueryParser.GetResourceString("_1879829469", "LastWrite"), null);
 				this.lastWriteField.DataType="DateTime";
 				this.lastWriteField.ValueChanged=ValidateField;
 				this.lastWriteField.Rules=QueryParser.rangeOperators;

@@ -19,5 +19,15 @@ namespace GarreLix.Tests
 	 Assert.Equal("", view.GetKeyFor(null));
 	 Assert.Equal("", view.GetKeyFor(null));
       }
+
+      // The link view's field list, read after BuildTree made its six nodes.
+      [WpfFact]
+      public void TheLinkViewListsItsFieldsAfterBuildingItsTree()
+      {
+	 var view = new DataSourceView();
+	 view.BuildTree();
+	 Assert.Equal(new[] { "AddDate", "ContentUrl", "LinkTitle", "NameOfFile", "FileSize", "FileExt", "CreateTime", "LastWrite" },
+		      view.Slots.Select(f => f.ColumnName));
+      }
    }
 }
