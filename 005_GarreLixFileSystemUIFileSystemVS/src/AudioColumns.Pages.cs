@@ -277,6 +277,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public void ResetPages() {
 			// The pages are rebuilt, but while the sync view is not initialized, unpinned items
+			// that no page load brought in (added ones, which the reload does not read again)
 			// are first carried into pendingAdds so they survive. Items not carried over have
 			// their Record dropped. This must run before groups.Clear, or the items are lost.
 			SortableItemList2.Reset();
@@ -286,7 +287,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 				ListItem[] unpinned;
 				ListItem current;
 				foreach (SortableItemList2 page in groups) {
-					unpinned = page.Items.Where((ListItem candidate) => candidate.IsPinned == false).ToArray();
+					unpinned = page.Items.Where((ListItem candidate) => candidate.IsPinned == false && candidate.page == null).ToArray();
 					foreach (ListItem item in unpinned) {
 						current = item;
 						if (!pendingAdds.Contains(current))pendingAdds.Add(current);

@@ -19,8 +19,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         #region ItemSource for Files
         public void SetFilter(FilterExpression filter)
         {
-            // Pages are reset before the new filter is applied, so items from the old result set
-            // are gathered into addedItems before the query changes.
+            // Pages are reset before the new filter is applied, so the items added to the old
+            // pages are gathered into addedItems before the query changes.
             ResetPages();
             QuerySource.ApplyFilter(filter);
             totalItemCount = QuerySource.CountMatches();
@@ -64,9 +64,10 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
                 foreach (FileGroup2 group in fileGroups)
                 {
-                    // Unpinned items are kept in addedItems so they survive the reload and are
+                    // Unpinned items that no page load brought in (added ones, which the reload
+                    // does not read again) are kept in addedItems so they survive the reload and are
                     // merged back into the first page. Any item not kept has its Entity detached.
-                    FileItem2[] unpinned = group.Items.Where(i => !i.IsPinned).ToArray();
+                    FileItem2[] unpinned = group.Items.Where(i => !i.IsPinned && i.page == null).ToArray();
                     foreach (var i in unpinned)
                     {
                         if (!addedItems.Contains(i))

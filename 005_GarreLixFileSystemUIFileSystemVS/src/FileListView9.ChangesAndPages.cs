@@ -361,7 +361,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void ClearUnselectedItems()
 		{
 			SortableItemList6.Reset();
-			// Without sync, unpinned items are kept in addedItems so they survive the reload;
+			// Without sync, unpinned items that no page load brought in (added ones, which the
+			// reload does not read again) are kept in addedItems so they survive the reload;
 			// other items are detached from their records.
 			if (!FileSystemSyncView.IsInitialized)
 			{
@@ -375,7 +376,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				foreach (var e in fileGroups)
 				{
-					unpinned = e.Items.Where(d => !d.IsPinned).ToArray();
+					unpinned = e.Items.Where(d => !d.IsPinned && d.page == null).ToArray();
 					foreach (var ar in unpinned)
 					{
 						item = ar;

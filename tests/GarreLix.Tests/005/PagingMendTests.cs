@@ -29,5 +29,22 @@ namespace GarreLix.Tests
 	 Assert.Equal(new[] { "AddDate", "ContentUrl", "LinkTitle", "NameOfFile", "FileSize", "FileExt", "CreateTime", "LastWrite" },
 		      view.Slots.Select(f => f.ColumnName));
       }
+
+      // A reset keeps the item added to a page for the reload, not the one a page load brought in (the reload reads it again).
+      [WpfFact]
+      public void AResetKeepsOnlyTheAddedItems()
+      {
+	 FileSystemSyncView.IsInitialized = false;
+	 var pager = new DocumentPager();
+	 var page = new FileGroup2();
+	 var loaded = new DocumentPager.FileItem2(new FolderEntry5()) { page = page };
+	 var added = new DocumentPager.FileItem2(new FolderEntry5());
+	 page.Items.Add(loaded);
+	 page.Items.Add(added);
+	 pager.Groups.Add(page);
+
+	 pager.ResetPages();
+	 Assert.Equal(new[] { added }, pager.GetCachedItems());
+      }
    }
 }
