@@ -242,6 +242,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 			}
 		}
 		public string GetKeyFor(FilterExpression filter) {
+			// The stored text is cleared first, so the key holds only this filter.
+			Title17 = null;
 			ActiveFolder = filter;
 			return Title17;
 		}

@@ -18,6 +18,10 @@ namespace GarreLix.Tests
 	 FileListView9.FilterSummary = "FileID == a";
 	 Assert.Equal("", view.GetKeyFor(null));
 	 Assert.Equal("", view.GetKeyFor(null));
+
+	 var audio = new AudioColumns();
+	 AudioColumns.Title17 = "FileID == a";
+	 Assert.Equal("", audio.GetKeyFor(null));
       }
 
       // The link view's field list, read after BuildTree made its six nodes.
