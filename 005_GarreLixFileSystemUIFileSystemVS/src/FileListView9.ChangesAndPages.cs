@@ -308,7 +308,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public string GetKeyFor(FilterExpression filter)
 		{
 			// Setting the active filter changes shared static state as a side effect of computing
-			// the key.
+			// the key; the summary is cleared first, so the key holds only this filter.
+			FilterSummary = null;
 			ActiveFilter = filter;
 			return FilterSummary;
 		}
@@ -360,7 +361,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		public void ClearUnselectedItems()
 		{
 			SortableItemList6.Reset();
-			// Without sync, unpinned items are kept in addedItems so they survive the reload;
+			// Without sync, unpinned items that no page load brought in (added ones, which the
+			// reload does not read again) are kept in addedItems so they survive the reload;
 			// other items are detached from their records.
 			if (!FileSystemSyncView.IsInitialized)
 			{
@@ -374,7 +376,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
 				foreach (var e in fileGroups)
 				{
-					unpinned = e.Items.Where(d => !d.IsPinned).ToArray();
+					unpinned = e.Items.Where(d => !d.IsPinned && d.page == null).ToArray();
 					foreach (var ar in unpinned)
 					{
 						item = ar;
