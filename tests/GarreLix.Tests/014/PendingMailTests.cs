@@ -7,13 +7,13 @@ using GarreLix.Tests.UIControls;
 using Pop3Downloader.ViewModels;
 using Xunit;
 
-namespace GarreLix.Tests.Part014
+namespace GarreLix.Tests
 {
    /// <summary>
    /// 014's mail pages and pending mails. Windows only: the pager is a WPF dependency object, and the account needs an
    /// Application and (in a domain of its own) the program's configuration, as in SettingsKeyTests.
    /// </summary>
-   public class IssueSixtyMailTests
+   public class PendingMailTests
    {
       [WpfFact]
       public void MorePerPageAfterLoadingShowsTheNewPagesWithTheSelectedOne()

@@ -3,14 +3,14 @@ using Galrilix.Network.Emails.ViewModels;
 using LumiSoft.Net.Mime;
 using Xunit;
 
-namespace GarreLix.Tests.Part012
+namespace GarreLix.Tests
 {
    /// <summary>
    /// 012's recipient suggestions: running the select command hands the picked contact to the callback. The view model
    /// is made without its constructor, whose status text reads the resources (Mono cannot read the assembly's WPF
    /// attributes).
    /// </summary>
-   public class IssueSixtyMailTests
+   public class RecipientPickTests
    {
       [Fact]
       public void SelectLetsTheCallbackTurnThePickedContactIntoAnAddress()

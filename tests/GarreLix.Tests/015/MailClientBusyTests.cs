@@ -5,13 +5,13 @@ using System.Threading;
 using Galrilix.Network.Emails;
 using Xunit;
 
-namespace GarreLix.Tests.Part015
+namespace GarreLix.Tests
 {
    /// <summary>
    /// 015's POP3 client against the loopback dovecot that .ci/run starts (see MailClientTests): a list fetch that
    /// downloads a message ends with the client shown as not busy.
    /// </summary>
-   public class IssueSixtyMailTests : IDisposable
+   public class MailClientBusyTests : IDisposable
    {
       static string Env(string name) => Environment.GetEnvironmentVariable(name)
          ?? throw new InvalidOperationException(name + " is not set: the POP3 tests need the server that .ci/run starts.");
@@ -19,7 +19,7 @@ namespace GarreLix.Tests.Part015
       readonly string maildir = Env("POP3_TEST_MAILDIR");
       readonly string store = Path.Combine(Path.GetTempPath(), "pop3test-" + Guid.NewGuid().ToString("N"));
 
-      public IssueSixtyMailTests()
+      public MailClientBusyTests()
       {
 	 foreach (var sub in new[] { "new", "cur" })
 	    foreach (var file in Directory.GetFiles(Path.Combine(maildir, sub)))
