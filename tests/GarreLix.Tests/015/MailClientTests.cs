@@ -72,7 +72,9 @@ namespace GarreLix.Tests
 	    var downloaded = new ConcurrentQueue<PopMessage>();
 	    var cached = new ConcurrentQueue<string>();
 	    var fractions = new ConcurrentQueue<double>();
+	    var busy = new ConcurrentQueue<bool>();
 	    ListEventArgs listed = null;
+	    client.BusyCallback = running => busy.Enqueue(running);
 	    client.ListLoaded += (s, e) => listed = e;
 	    client.MessageDownloaded += (s, e) => downloaded.Enqueue(e.Message);
 	    client.MessageCached += (s, e) => cached.Enqueue(e.Uid);
@@ -92,6 +94,7 @@ namespace GarreLix.Tests
 	       Assert.Equal("ann@example.com", message.From.Address);
 	    }
 	    Assert.Equal(1.0, fractions.Max());
+	    Assert.Equal(new[] { true, false }, busy); // shown busy while downloading, and no longer after
 
 	    var second = Run(client, client.FetchListAsync);
 

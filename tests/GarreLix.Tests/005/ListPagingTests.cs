@@ -8,7 +8,7 @@ namespace GarreLix.Tests
 {
    // The views register their properties with PresentationCore metadata, so these run on Windows only.
    [Collection("data context")]
-   public class PagingMendTests
+   public class ListPagingTests
    {
       // A key is made from its own filter, not joined to the summary an earlier key left.
       [WpfFact]

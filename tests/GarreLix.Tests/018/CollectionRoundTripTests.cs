@@ -24,9 +24,9 @@ namespace GarreLix.Tests.Serialization
         public string ExportFileName { get; set; }
     }
 
-    public class SerializationMendTests
+    public class CollectionRoundTripTests
     {
-        static readonly System.Reflection.Assembly TestTypes = typeof(SerializationMendTests).Assembly;
+        static readonly System.Reflection.Assembly TestTypes = typeof(CollectionRoundTripTests).Assembly;
 
         static object RoundTrip(object graph)
         {
