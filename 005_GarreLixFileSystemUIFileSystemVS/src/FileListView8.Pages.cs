@@ -572,8 +572,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		}
 		public string GetKeyFor(FilterExpression filter)
 		{
-			// Sets the shared query as a side effect; the returned key includes every filter
-			// assigned so far.
+			// Sets the shared query as a side effect; the summary is cleared first, so the
+			// returned key holds only this filter.
+			global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.SharedSummary=null;
 			global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.SharedQuery=filter;
 			return global::GarreLix.FileSystem.UI.FileSystemVShellDB.FileListView8.SharedSummary;
 		}
