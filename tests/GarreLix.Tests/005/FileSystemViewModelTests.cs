@@ -1,3 +1,5 @@
+using System;
+using System.Windows.Threading;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.Tests.UIControls;
@@ -35,6 +37,37 @@ namespace GarreLix.Tests
 
 	 parent.Source = null;
 	 Assert.Null(child.Parent);
+      }
+
+      // A load that fails on the worker (the model's record is not a CacheItem) is raised on the
+      // dispatcher, and the caller's callback is not told it completed.
+      [WpfFact]
+      public void AFailedRefreshIsRaisedNotReportedDone()
+      {
+	 FileSystemSyncView.IsInitialized = false;
+	 var model = new FileSystemViewModel(new FileRecord25 { Name = "a" });
+	 Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
+	 var frame = new DispatcherFrame();
+	 Exception raised = null;
+	 bool completed = false;
+	 DispatcherUnhandledExceptionEventHandler onError = (s, e) => { raised = e.Exception; e.Handled = true; frame.Continue = false; };
+	 dispatcher.UnhandledException += onError;
+	 var timer = new DispatcherTimer(TimeSpan.FromSeconds(10), DispatcherPriority.Normal, (s, e) => frame.Continue = false, dispatcher);
+	 try
+	 {
+	    FileSystemSyncView.IsInitialized = true;
+	    model.BeginRefresh(0, 10, true, dispatcher, ar => { completed = true; frame.Continue = false; }, null);
+	    Dispatcher.PushFrame(frame);
+	 }
+	 finally
+	 {
+	    timer.Stop();
+	    dispatcher.UnhandledException -= onError;
+	    FileSystemSyncView.IsInitialized = false;
+	 }
+
+	 Assert.False(completed);
+	 Assert.IsType<NullReferenceException>(raised.InnerException);
       }
    }
 }
