@@ -913,8 +913,9 @@ FolderEntry
                                     DispatcherOperationCallback d = v => {
                     // Until the text has been set, each lazy read fetches the text from the record
                     // under the deferred flag and caches it in the property. The cached write does
-                    // not bounce back through the change handler.
-                    if(Owner.IsLazyLoaded && !IsNoteSet) {
+                    // not bounce back through the change handler. Without a record (the owner's
+                    // Source could not load one) the cached value is returned, as Title does.
+                    if(Owner.IsLazyLoaded && !IsNoteSet && backingEntity != null) {
                         ((DataFileSystemVShellDB.RecordBase)backingEntity).IsDeferred = true;
                         string t = backingEntity.NoteText;
                         SetValue(NoteTextProperty, t);
