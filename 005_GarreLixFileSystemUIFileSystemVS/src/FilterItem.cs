@@ -54,7 +54,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 
         private Boolean isClearing = false;
 
-        private string entityKey = null;
+        // The key the record is found again by: the item's EntryId, which follows the record's Label.
+        private string entityKey { get { return this.EntryId; } }
 
         /// <summary>
         ///  Gets or sets the Lib entity.

@@ -31,7 +31,9 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
 		private PropertyChangedEventHandler _delChanged = null;
 		private FileEntry2 fileEntry = null;
 		private bool isClearing = false;
-		private string entityKey = null;
+		// The key the record is found again by: the item's EntryId (ItemId), which follows the record's
+		// Label; an item made without a record is given it through ItemId.
+		private string entityKey { get { return this.EntryId; } }
 
 		public RemoteItem()
 		{

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using GarreLix.FileSystem.Data.FileSystemVShellDB;
 using GarreLix.FileSystem.UI.FileSystemVShellDB;
 using GarreLix.Tests.UIControls;
@@ -17,6 +19,20 @@ namespace GarreLix.Tests
 	 Row row = Row.Create(true);
 	 row.NoteText = "n";
 	 Assert.Equal("n", row.NoteText);
+      }
+
+      // An item that let its record go finds it again through its query by the record's label.
+      [WpfFact]
+      public void RemoteItemFindsItsRecordAgainByLabel()
+      {
+	 var entry = new FileEntry2 { Label = "m1" };
+	 var query = new FileListView12.SizeSortQuery<FileEntry2>(new[] { "FileID" }) { Source = new List<FileEntry2> { new FileEntry2 { Label = "m0" }, entry } };
+	 var item = new RemoteItem(entry);
+	 item._Tag = query;
+
+	 item.Item = null;
+	 Assert.Same(entry, item.Item);
+	 GC.KeepAlive(query);
       }
    }
 }
