@@ -442,7 +442,7 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
                 // while the sync view is initialized.
                 if (sharedFilterExpression == null)
                 {
-                    if (FileSystemSyncView.IsInitialized)
+                    if (FileSystemSyncView.IsInitialized && !(Source is IQueryable<ItemType>))
                         return null;
                     // Deleted items are skipped; more than one match for the label makes
                     // SingleOrDefault throw, none gives null.
