@@ -199,8 +199,8 @@ namespace GarreLix.FileSystem.UI.FileSystemVShellDB
         {
             IEnumerable<LinkChangeRecord> _Linqed = null;
             // The two result lists use different filters: the descending list keeps items that are
-            // not hidden, the sorted list keeps items that are hidden or archived.
-            Func<LinkChangeRecord, Boolean> _Matches = _Item => _Descending ? !_Item.IsHidden : (_Item.IsHidden || _Item.IsArchived);
+            // not hidden, the sorted list keeps items that are not hidden or are archived.
+            Func<LinkChangeRecord, Boolean> _Matches = _Item => _Descending ? !_Item.IsHidden : (!_Item.IsHidden || _Item.IsArchived);
             // With no sort column a separate old target list is released through the setter, which
             // takes the handler off it, and the field is then pointed at _Items directly, so _Items
             // keeps its single handler and the filter is not applied; the method then returns null.
