@@ -51,18 +51,18 @@ namespace GarreLix.FileSystem.VShell.Controls
        if( vf == null ) return;
        if( !vf.Folder.IsActivated ) vf.Folder.IsActivated = true /*first time activation*/;
        // SingleOrDefault throws if there is more than one SecurityStore node. When there is none,
-       // page is null and the IsLoaded check below throws.
+       // page is null and the view is bound to nothing.
        DispatchedOperation page = vf.Folder.AllNodes.Where( d => d.Kind == NodeKind.SecurityStore ).SingleOrDefault() as DispatchedOperation;
        AsyncCallback after_load = ( d ) =>
         {
           // This runs as the BeginLoad callback when a load is needed, or at once when the page is
-          // already loaded, so the view is only bound to loaded data.
+          // already loaded or missing, so the view is only bound to loaded data.
           logsView.LogTemplate = logsTemplate;
           logsView.DataContext = page;
         };
        // Paging limits are set only before the first load. A page that has already loaded keeps
        // its earlier settings.
-       if( !page.IsLoaded ) { page.DefaultPageSize = 10; page.PageLimit = 20; page.BeginLoad( Dispatcher, after_load ); }
+       if( page != null && !page.IsLoaded ) { page.DefaultPageSize = 10; page.PageLimit = 20; page.BeginLoad( Dispatcher, after_load ); }
        else after_load( null );
        return;
      }
