@@ -434,7 +434,8 @@ namespace GarreLix.FileSystem.VShell
         /// <summary>
         /// Builds the data root and loads each root set once. loadStarted makes repeated calls do
         /// nothing until Shutdown clears it. Disk stores are then built and sorted. Once every disk
-        /// has finished its first async child load, the rest of the startup sequence runs.
+        /// has finished its first async child load (at once when there is no disk), the rest of the
+        /// startup sequence runs.
         /// </summary>
         public static void Load(bool reloadOnly)
         {
@@ -485,8 +486,8 @@ namespace GarreLix.FileSystem.VShell
             DiskFolders.IsExpanded = true;
 
             int _ndisk1 = 0;
-            // _total_disk counts DiskFolders.Items, but completions are counted per disk node
-            // under Entries. The finishing block runs only when those two counts are equal.
+            // _total_disk counts DiskFolders.Items, the disk nodes the Entries hold. Each disk counts
+            // one completion, and the finishing block runs when the last one is counted.
             int _total_disk = DiskFolders.Items.Count;
 
             List<Models.BackupStore> _local = new List<Models.BackupStore>();
@@ -514,10 +515,10 @@ namespace GarreLix.FileSystem.VShell
                         PumpDispatcher();
 
 
-                        // Only disks with at least one child node are counted toward completion.
-                        if (disk.Nodes.Count > 0)
+                        // A disk without child nodes loads an empty set instead, so it is counted
+                        // toward completion too, but not listed.
                         {
-                            disk.Nodes[0].LoadChildrenAsync(UIDispatcher, result =>
+                            (disk.Nodes.Count > 0 ? disk.Nodes[0] : new Models.DispatchedOperation()).LoadChildrenAsync(UIDispatcher, result =>
                             {
                                 PumpDispatcher();
                                 var mod = (result.AsyncState as WeakReference).Target as Models.DispatchedOperation;
@@ -638,6 +639,20 @@ namespace GarreLix.FileSystem.VShell
 
             }
 
+            // With no disk there is no load to wait for, so the rest of the startup runs at once.
+            if (_total_disk == 0)
+            {
+                RemoteFolders.IsExpanded = true;
+                foreach (Models.VShellNode mitem in RemoteFolders.Items)
+                    mitem.LoadAsync(UIDispatcher, null);
+                if (!reloadOnly)
+                {
+                    ReloadRootSet(false);
+                    RefreshCategories((x) => { PluginLoader.LoadPlugins(); });
+                }
+                else if (SuppressPrompts && LoadCompleted != null)
+                    LoadCompleted(LoadCompleteKinds.ApplicationKeyGroups);
+            }
         }
 
 
