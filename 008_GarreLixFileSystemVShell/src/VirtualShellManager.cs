@@ -434,8 +434,7 @@ namespace GarreLix.FileSystem.VShell
         /// <summary>
         /// Builds the data root and loads each root set once. loadStarted makes repeated calls do
         /// nothing until Shutdown clears it. Disk stores are then built and sorted. Once every disk
-        /// has finished its first async child load (at once when there is no disk), the rest of the
-        /// startup sequence runs.
+        /// has finished its first async child load, the rest of the startup sequence runs.
         /// </summary>
         public static void Load(bool reloadOnly)
         {
@@ -639,20 +638,6 @@ namespace GarreLix.FileSystem.VShell
 
             }
 
-            // With no disk there is no load to wait for, so the rest of the startup runs at once.
-            if (_total_disk == 0)
-            {
-                RemoteFolders.IsExpanded = true;
-                foreach (Models.VShellNode mitem in RemoteFolders.Items)
-                    mitem.LoadAsync(UIDispatcher, null);
-                if (!reloadOnly)
-                {
-                    ReloadRootSet(false);
-                    RefreshCategories((x) => { PluginLoader.LoadPlugins(); });
-                }
-                else if (SuppressPrompts && LoadCompleted != null)
-                    LoadCompleted(LoadCompleteKinds.ApplicationKeyGroups);
-            }
         }
 
 
