@@ -50,5 +50,19 @@ namespace GarreLix.Tests
 	 pager.ResetPages();
 	 Assert.Equal(new[] { added }, pager.GetCachedItems());
       }
+
+      // A link page sorted by its path column lists its ordinary (not hidden, not pinned) records.
+      [WpfFact]
+      public void TheSortedLinkPageKeepsItsOrdinaryRecords()
+      {
+	 FileSystemSyncView.IsInitialized = false;
+	 var page = new ShellItemGroup { SortColumn = 1 };
+	 var b = new LinkChangeRecord(new DomainRecordAlt { FileSysId = "b" });
+	 var a = new LinkChangeRecord(new DomainRecordAlt { FileSysId = "a" });
+	 page.Items.Add(b);
+	 page.Items.Add(a);
+
+	 Assert.Equal(new[] { a, b }, page.GetSortedItems(true));
+      }
    }
 }
